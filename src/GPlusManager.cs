@@ -21,8 +21,8 @@ public class GPlusManager : MonoBehaviour {
 			lblTopRanker.Commit();
 			GPGManager.loadScoresSucceededEvent += scores =>
 			{
-				// The list is sorted by rank descending, so entry 0 holds the highest rank number.
-				topScoreToday = scores.OrderByDescending(s=>s.rank).ToList();
+				// The list is sorted by rank, so entry 0 holds rank 1.
+				topScoreToday = scores.OrderBy(s=>s.rank).ToList();
 				// With an empty leaderboard, the label keeps showing "Loading the Scores".
 				if(topScoreToday.Count==0)
 					return;

@@ -426,15 +426,14 @@ public class Player : MonoBehaviour
 
 	
 	/// <summary>
-	/// Near misses during a shield or a boost earn nothing; otherwise they give 5 coins and 25
+	/// Near misses during a shield or a boost earn nothing; otherwise they give cns coins and 25
 	/// units of meter, capped at the level's bullet time.
 	/// </summary>
 	void BoostIncreased (int cns)
 	{
-		// The level coins always go up by 5 whatever cns says; cns only changes the "+" text.
 		if(!IsShieldActive && !IsBoosting){
 			Gameplay.NearMissCount++;
-			Gameplay.LevelCoinsCollected+=5;
+			Gameplay.LevelCoinsCollected+=cns;
 			NearMissBoostIncrease.Play(true);
 			NearMissBoostIncrease2.Play();
 			

@@ -27,6 +27,8 @@ public class Store : MonoBehaviour {
 		}
 
 		UDAdsManager.ShowBanner();
+		FromWinscreen.SetActive(FromWhere == "Winscreen");
+		FromMenu.SetActive(FromWhere != "Winscreen");
 
 		MagnetNextUpgradeText.text = MagnetUpgradeSlots[GameConstants.CurrentMagnetLevel].ToString();		
 		BulletTimeNextUpgradeText.text = BulletTimeUpgradeSlots[GameConstants.CurrentBulletTimeLevel].ToString();		

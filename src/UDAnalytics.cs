@@ -34,5 +34,7 @@ public class UDAnalytics {
 
 	public static void SendScreenView(string screenName){
 		bool isEventScreen = (screenName.ToLower().Contains("win") || screenName.ToLower().Contains("lose"));
+		Analytics.gua.sendAppScreenHit(screenName);
+		if (isEventScreen) LogEvent(screenName);
 	}
 }

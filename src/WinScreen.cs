@@ -35,8 +35,6 @@ public class WinScreen : MonoBehaviour {
         // IsMissionCompleted, which only this call sets.
         CheckMissionCompletion();
         Time.timeScale = 1.0f;
-		// This is reset after CheckMissionCompletion has already run, and ShowData sets it later.
-		// Mission 10 reads it while it is still false.
 		IsHighScored = false;
         MissionCompleteDialog.SetActive(true);
 	    
@@ -46,7 +44,7 @@ public class WinScreen : MonoBehaviour {
                 // outcomes are logged under separate names.
                 UDAnalytics.LogEvent("Mission Status", "Failed", MissionSelect.MissionID.ToString());
                 MissionNameText.text = "Failed";
-                MissionTitleText.Commit();
+                MissionNameText.Commit();
                 MissionTitleText.text = "Better Luck Next Time..";
                 MissionTitleText.scale = new Vector3(1.9f, 1.9f, 1.9f);
                 MissionTitleText.Commit();
@@ -119,7 +117,7 @@ public class WinScreen : MonoBehaviour {
 		CheckTotalDistanceAchievements ();
 		gPlusShareManager = GameObject.Find ("GPlusManager");
 		fbShareManager = GameObject.Find ("FBManager");
-		PlayGameServices.loadScoresForLeaderboard ("LEADERBOARD_TOP_DISTANCE_ID", GPGLeaderboardTimeScope.GPGLeaderboardTimeScopeAllTime, true, true);
+		PlayGameServices.loadScoresForLeaderboard ("LEADERBOARD_TOP_DISTANCE_ID", GPGLeaderboardTimeScope.AllTime, true, true);
 		if (!GameConstants.IsStoreIntroduced) {
 			Invoke ("IntroShop", 2.2f);
 		}
@@ -186,25 +184,25 @@ public class WinScreen : MonoBehaviour {
 		UDAnalytics.LogEvent ("Introduce Store");
 	}
 	/// <summary>
-	/// Only the highest threshold reached is unlocked per run. A 12000 m run unlocks the 10 km
-	/// achievement but not 5 km or lower.
+	/// Counts the total distance, this run included. Only the highest threshold reached is
+	/// unlocked per run: a 12000 m total unlocks the 10 km achievement but not 5 km or lower.
 	/// </summary>
 	void CheckTotalDistanceAchievements(){
-		if (Gameplay.LevelDistanceTravelled >= 50000f) {
+		if (GameConstants.TotalDistance >= 50000f) {
 			PlayGameServices.unlockAchievement ("ACHIEVEMENT_DISTANCE_50_KM_ID", true);
-		} else if (Gameplay.LevelDistanceTravelled >= 35000f) {
+		} else if (GameConstants.TotalDistance >= 35000f) {
 			PlayGameServices.unlockAchievement ("ACHIEVEMENT_DISTANCE_35_KM_ID", true);
-		} else if (Gameplay.LevelDistanceTravelled >= 20000f) {
+		} else if (GameConstants.TotalDistance >= 20000f) {
 			PlayGameServices.unlockAchievement ("ACHIEVEMENT_DISTANCE_20_KM_ID", true);
-		} else if (Gameplay.LevelDistanceTravelled >= 10000f) {
+		} else if (GameConstants.TotalDistance >= 10000f) {
 			PlayGameServices.unlockAchievement ("ACHIEVEMENT_DISTANCE_10_KM_ID", true);
-		} else if (Gameplay.LevelDistanceTravelled >= 5000f) {
+		} else if (GameConstants.TotalDistance >= 5000f) {
 			PlayGameServices.unlockAchievement ("ACHIEVEMENT_DISTANCE_5_KM_ID", true);
-		} else if (Gameplay.LevelDistanceTravelled >= 2500f) {
+		} else if (GameConstants.TotalDistance >= 2500f) {
 			PlayGameServices.unlockAchievement ("ACHIEVEMENT_DISTANCE_2500_M_ID", true);
-		} else if (Gameplay.LevelDistanceTravelled >= 1500f) {
+		} else if (GameConstants.TotalDistance >= 1500f) {
 			PlayGameServices.unlockAchievement ("ACHIEVEMENT_DISTANCE_1500_M_ID", true);
-		} else if (Gameplay.LevelDistanceTravelled >= 1000f) {
+		} else if (GameConstants.TotalDistance >= 1000f) {
 			PlayGameServices.unlockAchievement ("ACHIEVEMENT_DISTANCE_1000_M_ID", true);
 		}
 	}
@@ -242,11 +240,12 @@ public class WinScreen : MonoBehaviour {
 		// Each yield waits at least one frame, so the 0.001 s delay is effectively per frame.
 		for (int i=0;i<=ld;i+=Mathf.Max(1, ld%tmp)) {
 			Distance.text = i.ToString() + " m";
-			TotalDistance.Commit ();
+			Distance.Commit ();
 			yield return new WaitForSeconds (0.001f);
 		}
 		// Ensures the exact final value shows even when the step skips past ld.
 		Distance.text = ld+ " m";
+		Distance.Commit ();
 	}
 	/// <summary>
 	/// Android drops immersive mode when the app is backgrounded, so it is re-enabled on resume.
@@ -334,7 +333,7 @@ public class WinScreen : MonoBehaviour {
 		EtceteraAndroid.showAlert ("Congratulations !!!", "You got 300 coins", "OK");
 		GameConstants.TotalCoins += 300;
 		TotalCoins.text = GameConstants.TotalCoins.ToString ();
-		Coins.Commit ();
+		TotalCoins.Commit ();
 		PlayGameServices.unlockAchievement ("ACHIEVEMENT_SHARED_ID", true);
 		UDAnalytics.LogEvent ("Shared on G+", "Source", Application.loadedLevelName);
 	}
@@ -351,7 +350,7 @@ public class WinScreen : MonoBehaviour {
 		EtceteraAndroid.showAlert ("Congratulations !!!", "You got 300 coins", "OK");
 		GameConstants.TotalCoins += 300;
 		TotalCoins.text = GameConstants.TotalCoins.ToString ();
-		Coins.Commit ();
+		TotalCoins.Commit ();
 		PlayGameServices.unlockAchievement ("ACHIEVEMENT_SHARED_ID", true);
 		UDAnalytics.LogEvent ("Shared on FB", "Source", Application.loadedLevelName);
 	}
@@ -485,9 +484,8 @@ public class WinScreen : MonoBehaviour {
 				GameConstants.TotalGems += 3;
 			}
 		}  else if (MissionSelect.MissionID == 10) {
-			// IsHighScored is always false at this point, because Start resets it and ShowData
-			// sets it only later.
-			if (IsHighScored) {
+			// The high score kept before this run; ShowData updates it later.
+			if (Gameplay.LevelDistanceTravelled > GameConstants.HighScore) {
 				IsMissionCompleted = true;
 				GameConstants.isMission10Completed = true;
 				GameConstants.TotalGems += 3;
@@ -505,7 +503,7 @@ public class WinScreen : MonoBehaviour {
 				GameConstants.TotalGems += 3;
 			}
 		}  else if (MissionSelect.MissionID == 13) {
-			if (Gameplay.LevelCoinsCollected >= 300) {
+			if (Gameplay.LevelCoinsCollected >= 500) {
 				IsMissionCompleted = true;
 				GameConstants.isMission13Completed = true;
 				GameConstants.TotalGems += 3;
@@ -654,6 +652,7 @@ public class WinScreen : MonoBehaviour {
         }
         RewardCollected.Play();
         TotalGemsText.text = GameConstants.TotalGems.ToString();
+        TotalGemsText.Commit();
         yield return new WaitForSeconds(0.15f);
         // Camera position is reset because a shake may have moved it.
         Camera.main.transform.position = new Vector3(0, 0, -10);

@@ -1,0 +1,10 @@
+using System;
+
+// The start: plays the game from "1. Splash", one command a line from standard input.
+public static class Program {
+	public static void Main () {
+		Game.Start ();
+		string line;
+		while ((line = Console.ReadLine ()) != null && Game.Run (line)) {}
+	}
+}
