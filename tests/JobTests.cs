@@ -246,6 +246,9 @@ public class JobTests : RunTest {
 		Assert.Equal (1, GameConstants.MissionsCompleted);
 		Assert.Equal (2, GameConstants.TotalGems);
 		Assert.True (GameConstants.isMission1Completed);
+		Game.Tap ("CollectReward");
+		Game.Wait (0.1f);
+		Assert.True (Traced ("TotalGemsText: 2"));
 		Open ("3. Game_1");
 		Assert.Equal (2, MissionSelect.MissionID);
 	}

@@ -11,17 +11,22 @@ static class Setup {
 	// The tests keep their PlayerPrefs apart from the user's saved file.
 	[ModuleInitializer]
 	internal static void KeepPrefsApart () {
-		System.Environment.SetEnvironmentVariable ("PLAYERPREFS_FILE", Path.Combine (Path.GetTempPath (), "game-tests-" + System.Environment.ProcessId + ".txt"));
+		string file = Path.Combine (Path.GetTempPath (), "game-tests-" + System.Environment.ProcessId + ".txt");
+		System.Environment.SetEnvironmentVariable ("PLAYERPREFS_FILE", file);
+		AppDomain.CurrentDomain.ProcessExit += (sender, e) => File.Delete (file);
 	}
 }
 
 /// <summary>
-/// Each test starts the program afresh with no saved progress: the first launch's Splash, its
-/// services and the objects it keeps.
+/// Each test starts the program afresh, as a new process would, with no saved progress: the first
+/// launch's Splash, its services and the objects it keeps.
 /// </summary>
 public abstract class GameTest {
 	protected GameTest () {
 		PlayerPrefs.DeleteAll ();
+		MissionSelect.MissionID = 0;
+		Gameplay.LevelDistanceTravelled = 0;
+		Gameplay.LevelCoinsCollected = Gameplay.NearMissCount = Gameplay.CurrentBlastedCars = Gameplay.CurrentPlayCount = 0;
 		Game.Start ();
 		Game.Wait (0.1f);
 	}
