@@ -15,7 +15,7 @@ namespace UnityEngine {
 		internal static List<Action> later = new List<Action> ();
 		internal static List<Action> resets = new List<Action> ();
 		internal static bool loading;
-		internal static double time, unscaledTime;
+		internal static double time;
 		static double fixedTime;
 		static string levelToLoad;
 
@@ -40,7 +40,7 @@ namespace UnityEngine {
 			destroyQueue.Clear ();
 			later.Clear ();
 			Trace.Clear ();
-			time = unscaledTime = fixedTime = 0;
+			time = fixedTime = 0;
 			levelToLoad = null;
 			QuitRequested = false;
 			Time.timeScale = 1;
@@ -115,7 +115,6 @@ namespace UnityEngine {
 			float dt = FrameTime * Time.timeScale;
 			Time.deltaTime = dt;
 			time += dt;
-			unscaledTime += FrameTime;
 			while (fixedTime + FrameTime <= time + 1e-6) {
 				fixedTime += FrameTime;
 				foreach (MonoBehaviour b in Behaviours (true)) b.Call ("FixedUpdate", null, false);
@@ -155,7 +154,6 @@ namespace UnityEngine {
 	public static class Time {
 		public static float timeScale = 1;
 		public static float deltaTime { get; internal set; }
-		public static float time { get { return (float)Engine.time; } }
 	}
 
 	public enum KeyCode { None, Escape }
@@ -251,9 +249,8 @@ namespace UnityEngine {
 	}
 
 	public class AudioSource : Behaviour {
-		public AudioClip clip;
 		public bool mute;
-		public void Play () { if (!mute) Engine.Log (name + ": plays " + (clip != null ? clip.name : "music")); }
+		public void Play () { if (!mute) Engine.Log (name + ": plays music"); }
 		public void PlayOneShot (AudioClip sound) { if (!mute) Engine.Log (name + ": sound " + (sound != null ? sound.name : "")); }
 	}
 

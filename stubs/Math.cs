@@ -30,7 +30,6 @@ namespace UnityEngine {
 			if (m <= maxDistanceDelta || m == 0) return target;
 			return current + d * (maxDistanceDelta / m);
 		}
-		public override string ToString () { return string.Format ("({0:0.##}, {1:0.##}, {2:0.##})", x, y, z); }
 	}
 
 	public struct Quaternion {
@@ -92,7 +91,6 @@ namespace UnityEngine {
 		public static int Min (int a, int b) { return Math.Min (a, b); }
 		public static int CeilToInt (float f) { return (int)Math.Ceiling (f); }
 		public static int FloorToInt (float f) { return (int)Math.Floor (f); }
-		public static float Lerp (float a, float b, float t) { return a + (b - a) * t; }
 	}
 
 	public static class Random {

@@ -24,20 +24,20 @@ namespace UnityEngine {
 		internal override Vector3 Size () { return size; }
 	}
 
+	// A body of mass 1: an impulse adds straight to its velocity.
 	public class Rigidbody : Component {
 		public RigidbodyConstraints constraints;
 		public bool useGravity;
-		public float mass = 1;
 		public Vector3 velocity;
 
-		public void AddForce (float x, float y, float z, ForceMode mode) { velocity = velocity + new Vector3 (x, y, z) * (1 / mass); }
+		public void AddForce (float x, float y, float z, ForceMode mode) { velocity = velocity + new Vector3 (x, y, z); }
 
 		// Pushes away from a point lowered by upwardsModifier, less with distance, none past radius.
 		public void AddExplosionForce (float force, Vector3 position, float radius, float upwardsModifier, ForceMode mode) {
 			float distance = (transform.position - position).magnitude;
 			Vector3 d = transform.position - new Vector3 (position.x, position.y - upwardsModifier, position.z);
 			if (distance > radius || d.magnitude == 0) return;
-			velocity = velocity + d * (force * (1 - distance / radius) / d.magnitude / mass);
+			velocity = velocity + d * (force * (1 - distance / radius) / d.magnitude);
 		}
 	}
 
