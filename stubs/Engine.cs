@@ -274,7 +274,6 @@ namespace UnityEngine {
 			{ "leaderboard.example", LeaderboardServer.Handle }
 		};
 		public string text { get; private set; }
-		public string error { get; private set; }
 		public bool isDone { get; private set; }
 
 		public WWW (string url, WWWForm form) {
@@ -282,7 +281,6 @@ namespace UnityEngine {
 			string host = new Uri (url).Host;
 			Engine.later.Add (() => {
 				if (servers.TryGetValue (host, out server)) text = server (form.fields);
-				else error = "cannot resolve " + host;
 				isDone = true;
 			});
 		}

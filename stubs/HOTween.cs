@@ -6,7 +6,7 @@ using UnityEngine;
 
 namespace Holoville.HOTween {
 	public enum EaseType { Linear, EaseInCirc, EaseInOutCirc, EaseOutElastic, EaseInBounce }
-	public enum LoopType { Restart, Yoyo, Incremental }
+	public enum LoopType { Yoyo, Incremental }
 	public enum UpdateType { Update, TimeScaleIndependentUpdate }
 
 	public class TweenParms {

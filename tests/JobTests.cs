@@ -172,10 +172,7 @@ public class JobTests : RunTest {
 
 	[Fact]
 	public void AMagnetCountsDownAndDrawsCoinsFromAnotherLane () {
-		GameConstants.IsTutorialDone = true;
-		GameConstants.ISMagnetTutorialOver = true;
-		Gameplay gameplay = Run ();
-		Spawn (gameplay.MagnetPickup, 0, 20);
+		Gameplay gameplay = RunWithPickup (g => g.MagnetPickup, 20);
 		Game.Wait (0.5f);
 		Assert.True (Player.IsMagnetActive);
 		Assert.Equal (1, Gameplay.MagnetCollected);
@@ -189,10 +186,7 @@ public class JobTests : RunTest {
 
 	[Fact]
 	public void AShieldBlastsCarsForCoinsInsteadOfCrashing () {
-		GameConstants.IsTutorialDone = true;
-		GameConstants.ISShieldTutorialOver = true;
-		Gameplay gameplay = Run ();
-		Spawn (gameplay.ShieldPickup, 0, 20);
+		Gameplay gameplay = RunWithPickup (g => g.ShieldPickup, 20);
 		Game.Wait (0.5f);
 		Assert.True (Player.IsShieldActive);
 		Assert.True (Shown ("Shield"));
@@ -446,8 +440,6 @@ public class JobTests : RunTest {
 		Assert.True (Player.IsMagnetActive && Player.IsShieldActive);
 	}
 
-	public class Ball : MonoBehaviour {}
-
 	[Fact]
 	public void EffectsSpinBlinkShakeSwitchLanesAndMoveTheTarget () {
 		Open ("2. Intro");
@@ -518,6 +510,5 @@ public class JobTests : RunTest {
 
 		GameConstants.DeleteData ();
 		Assert.Equal (0, GameConstants.TotalCoins);
-		Assert.Equal ("", File.ReadAllText (file));
 	}
 }

@@ -60,4 +60,12 @@ public abstract class RunTest : GameTest {
 	}
 
 	protected static Player Van () { return Find ("Player").GetComponent<Player> (); }
+
+	// A run with every tutorial over and a pickup in the van's lane, z ahead.
+	protected static Gameplay RunWithPickup (Func<Gameplay, GameObject> pickup, float z) {
+		GameConstants.IsTutorialDone = GameConstants.ISMagnetTutorialOver = GameConstants.ISShieldTutorialOver = true;
+		Gameplay gameplay = Run ();
+		Spawn (pickup (gameplay), 0, z);
+		return gameplay;
+	}
 }
