@@ -1,4 +1,5 @@
 using System;
+using UnityEngine;
 
 // The start: plays the game from "1. Splash", one command a line from standard input.
 public static class Program {
@@ -6,5 +7,7 @@ public static class Program {
 		Game.Start ();
 		string line;
 		while ((line = Console.ReadLine ()) != null && Game.Run (line)) {}
+		// Quitting saves PlayerPrefs, as the engine does when the app exits normally.
+		PlayerPrefs.Save ();
 	}
 }

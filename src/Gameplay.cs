@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections;
 
 /// <summary>
 /// Controls a run from the game scene's main camera: it resets the run's counts, picks the
@@ -21,7 +22,7 @@ public class Gameplay : MonoBehaviour {
 
 	public GameObject[] Cars;
 	public GameObject CopCar, Barricade, CoinWave, MagnetPickup, ShieldPickup;
-	public GameObject BoostTutorial;
+	public GameObject BoostTutorial, MagnetTutorial, ShieldTutorial;
 	public tk2dTextMesh MissionText, CoinsText, DistanceText;
 
 	// Lanes are 4 units apart; pickups and traffic appear this far ahead of the van.
@@ -93,6 +94,18 @@ public class Gameplay : MonoBehaviour {
 		GameObject spawned = Instantiate (prefab, new Vector3 (Lanes[Random.Range (0, Lanes.Length)], 0, SpawnDistance), Quaternion.identity) as GameObject;
 		// Keeps the prefab's name, which the near-miss and shield checks read.
 		spawned.name = prefab.name;
+		if (prefab == CopCar)
+			StartCoroutine (TurnTowardVan (spawned));
+	}
+
+	// A second after it appears, a cop car heads for the van's side, unless the van is in its lane.
+	IEnumerator TurnTowardVan (GameObject cop) {
+		yield return new WaitForSeconds (1f);
+		float side = GameObject.FindGameObjectWithTag ("Player").transform.position.x - cop.transform.position.x;
+		if (side < -2)
+			cop.SendMessage ("SwitchLane", "TurnLeft");
+		else if (side > 2)
+			cop.SendMessage ("SwitchLane", "TurnRight");
 	}
 
 	void CoinCollected () {
@@ -105,10 +118,19 @@ public class Gameplay : MonoBehaviour {
 
 	void FirstMagnetCollected () {
 		GameConstants.ISMagnetTutorialOver = true;
+		StartCoroutine (ShowTutorial (MagnetTutorial));
 	}
 
 	void FirstShieldCollected () {
 		GameConstants.ISShieldTutorialOver = true;
+		StartCoroutine (ShowTutorial (ShieldTutorial));
+	}
+
+	// Shows a pickup's hint for 3 seconds of game time.
+	IEnumerator ShowTutorial (GameObject tutorial) {
+		tutorial.SetActive (true);
+		yield return new WaitForSeconds (3f);
+		tutorial.SetActive (false);
 	}
 
 	void HideBoost () {

@@ -46,7 +46,7 @@ public class Garage : MonoBehaviour {
 	void Start () {
 
 		// Gesture exposes the event through the type, so the subscription outlives this scene.
-		// Every path that leaves to gameplay or the intro removes the handler first.
+		// Every path that leaves the garage removes the handler first.
 		Gesture.onSwipeE += HandleonSwipeE;
 
 		// Nine entries. Each finished visit to the garage advances Intro.LevelIndex through this
@@ -1012,6 +1012,7 @@ public class Garage : MonoBehaviour {
 	void GetFreeCoins()
 	{
 		Store.ShowCoinsTab = true;
+		Gesture.onSwipeE -= HandleonSwipeE;
 
 		UDAnalytics.LogEvent ("Clicked Free Coins", new []{"Source", Application.loadedLevelName.ToString()});
 
@@ -1024,6 +1025,7 @@ public class Garage : MonoBehaviour {
 	void GetFreeGems()
 	{
 		Store.ShowGemsTab = true;
+		Gesture.onSwipeE -= HandleonSwipeE;
 		
 		UDAnalytics.LogEvent ("Clicked Free Gems", new []{"Source", Application.loadedLevelName.ToString()});
 

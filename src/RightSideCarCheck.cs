@@ -4,7 +4,7 @@ public class RightSideCarCheck : MonoBehaviour {
 
 	public static bool isRightSideCar;
 	void Start () {
-	
+		isRightSideCar=false;
 	}
 	/// <summary>
 	/// Only sets the flag while no pass has been counted yet, so a car still beside the van can't

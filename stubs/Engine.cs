@@ -170,7 +170,7 @@ namespace UnityEngine {
 		public static string loadedLevelName { get; internal set; }
 		public static void LoadLevel (string name) { Engine.RequestLoad (name); }
 		public static void OpenURL (string url) { Engine.Log ("open URL: " + url); }
-		public static void Quit () { Engine.Log ("quit"); Engine.QuitRequested = true; }
+		public static void Quit () { PlayerPrefs.Save (); Engine.Log ("quit"); Engine.QuitRequested = true; }
 	}
 
 	public static class Debug {

@@ -434,6 +434,9 @@ public class JobTests : RunTest {
 		Assert.False (Player.IsMagnetActive);
 		Assert.False (Player.IsShieldActive);
 		Assert.True (GameConstants.ISMagnetTutorialOver && GameConstants.ISShieldTutorialOver);
+		Assert.True (Shown ("MagnetTutorial") && Shown ("ShieldTutorial"));
+		Game.Wait (3f);
+		Assert.False (Shown ("MagnetTutorial") || Shown ("ShieldTutorial"));
 		Spawn (gameplay.MagnetPickup, 0, 10);
 		Spawn (gameplay.ShieldPickup, 0, 20);
 		Game.Wait (0.5f);
@@ -456,7 +459,14 @@ public class JobTests : RunTest {
 		Assert.True (turns[0] > turns[1] && turns[1] > turns[2] && turns[2] > 0);
 
 		Gameplay gameplay = Run ();
-		GameObject cop = Spawn (gameplay.CopCar, 4, 80);
+		GameObject car = gameplay.Cars[0];
+		// Only cop cars come now, and the van drives to the far side from the first one.
+		gameplay.Cars = new[] { gameplay.CopCar };
+		gameplay.CoinWave = gameplay.Barricade = gameplay.MagnetPickup = gameplay.ShieldPickup = gameplay.CopCar;
+		Game.Tap ("Spawn");
+		GameObject cop = Find ("CopCar");
+		float lane = cop.transform.position.x, speed = cop.GetComponent<CopCar> ().speed;
+		Game.Tilt (lane > 0 ? -1 : 1);
 		Renderer light = cop.transform.Find ("Light").renderer;
 		int changes = 0;
 		for (int i = 0; i < 50; i++) {
@@ -465,12 +475,12 @@ public class JobTests : RunTest {
 			if (light.enabled != was) changes++;
 		}
 		Assert.InRange (changes, 3, 10);
-		cop.SendMessage ("SwitchLane", "TurnLeft");
+		Game.Tilt (0);
 		Game.Wait (0.2f);
-		Assert.Equal (0f, cop.transform.position.x);
-		Assert.Equal (1f, cop.GetComponent<CopCar> ().speed);
+		Assert.Equal (lane > 0 ? lane - 4 : lane + 4, cop.transform.position.x);
+		Assert.NotEqual (speed, cop.GetComponent<CopCar> ().speed);
 
-		Spawn (gameplay.Cars[0], 0, 8);
+		Spawn (car, Van ().transform.position.x, 8);
 		Game.Wait (0.1f);
 		GameObject crash = Find ("CollisionAnim");
 		Assert.True (crash.activeSelf);
@@ -493,22 +503,33 @@ public class JobTests : RunTest {
 
 	[Fact]
 	public void ProgressIsSavedForTheNextRunAndDeleteDataWipesIt () {
+		Open ("2. Intro");
+		// Level_Reached is saved when the game quits.
 		GameConstants.Level_Reached = 9;
-		GameConstants.TotalCoins = 777;
-		string file = System.Environment.GetEnvironmentVariable ("PLAYERPREFS_FILE");
+		Game.Back ();
+		Game.Alert ("Yes");
+		Game.Wait (0.1f);
+		string output = Host ("wait 5", "tap OpenStore", "wait 0.1", "tap UpgradeMagnet");
+		Assert.Contains ("HighestLevelDistance: 9/50", output);
+		Assert.Contains ("M_Slot_1_Tut: sprite UpgradeSpot2", output);
+		// The end of input saved that the store tutorial is over.
+		Assert.DoesNotContain ("  UpgradeTutorial", Host ("wait 5", "tap OpenStore", "wait 0.1", "look"));
+
+		GameConstants.DeleteData ();
+		Assert.Equal (0, GameConstants.Level_Reached);
+	}
+
+	// The program itself, on the same saved file, reading the commands to the end.
+	static string Host (params string[] commands) {
 		ProcessStartInfo start = new ProcessStartInfo ("dotnet", Path.Combine (AppContext.BaseDirectory, "Host.dll")) {
 			RedirectStandardInput = true, RedirectStandardOutput = true
 		};
-		start.Environment["PLAYERPREFS_FILE"] = file;
+		start.Environment["PLAYERPREFS_FILE"] = System.Environment.GetEnvironmentVariable ("PLAYERPREFS_FILE");
 		Process host = Process.Start (start);
-		host.StandardInput.WriteLine ("wait 5");
+		foreach (string command in commands) host.StandardInput.WriteLine (command);
 		host.StandardInput.Close ();
 		string output = host.StandardOutput.ReadToEnd ();
 		host.WaitForExit ();
-		Assert.Contains ("CoinsText: 777", output);
-		Assert.Contains ("HighestLevelDistance: 9/50", output);
-
-		GameConstants.DeleteData ();
-		Assert.Equal (0, GameConstants.TotalCoins);
+		return output;
 	}
 }

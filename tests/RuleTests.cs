@@ -55,11 +55,15 @@ public class RuleTests : RunTest {
 		if (levelDialog) Assert.Equal ("Reach level " + (car == 6 ? 10 : car == 8 ? 15 : 20) + " to unlock this car..", Text ("LevelNeededText"));
 	}
 
-	[Fact]
-	public void BackInTheGarageReturnsToTheMenuAndSwipesNoLongerTurnCars () {
+	[Theory]
+	[InlineData ("Back", "2. Intro")]
+	[InlineData ("GetFreeCoins", "5. Store")]
+	[InlineData ("GetFreeGems", "5. Store")]
+	public void LeavingTheGarageStopsItsSwipes (string exit, string scene) {
 		Open ("6. Garage");
-		Game.Back ();
-		Assert.Equal ("2. Intro", Application.loadedLevelName);
+		if (exit == "Back") Game.Back (); else Game.Tap (exit);
+		Game.Wait (0.1f);
+		Assert.Equal (scene, Application.loadedLevelName);
 		Game.Swipe (true);
 		Assert.False (Traced ("Main Camera: sound SwipeSound"));
 	}
@@ -217,6 +221,19 @@ public class RuleTests : RunTest {
 		Game.Wait (2f);
 		Assert.Equal (1, Player.PassedThroughCars);
 		Assert.True (Shown ("PassedCars"));
+	}
+
+	[Fact]
+	public void ACarBesideTheVanWhenARunEndsMakesNoPassInTheNext () {
+		Gameplay gameplay = Run ();
+		Spawn (gameplay.Cars[0], 4, 0);
+		Game.Wait (0.1f);
+		Game.Tap ("GameOver");
+		Game.Wait (0.1f);
+		gameplay = Run ();
+		Spawn (gameplay.Cars[0], -4, 20);
+		Game.Wait (2f);
+		Assert.Equal (0, Player.PassedThroughCars);
 	}
 
 	[Fact]
