@@ -38,9 +38,12 @@ public class FBManager : MonoBehaviour {
 		}
 		else
 		{
-			// A successful login goes straight on to the feed dialog with the stored requester.
+			// A successful login goes straight on to the feed dialog with the stored requester; a
+			// login that ends signed out is a failure too.
 			if(FB.IsLoggedIn)
 				Share(callBackObject);
+			else
+				callBackObject.SendMessage("FBShareFailed");
 		}
 	}
 

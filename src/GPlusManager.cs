@@ -5,6 +5,7 @@ using System.Linq;
 public class GPlusManager : MonoBehaviour {
 
 	private GameObject callBackObject=null;
+	private bool isScoreHandlerSet=false;
 	public static List<GPGScore> topScoreToday=null;
 	public tk2dTextMesh lblTopRanker;
 
@@ -13,12 +14,13 @@ public class GPlusManager : MonoBehaviour {
 		lblTopRanker.text="Setting Handler";
 		lblTopRanker.Commit();
 
-		// Scores are requested only after authentication succeeds. Each new authentication adds
-		// another score handler, so later score loads update the label once per handler.
+		// Scores are requested only after authentication succeeds. The score handler is added on
+		// the first authentication only, so each score load updates the label once.
 		GPGManager.authenticationSucceededEvent += status => 
 		{
 			lblTopRanker.text="Loading the Scores";
 			lblTopRanker.Commit();
+			if(!isScoreHandlerSet)
 			GPGManager.loadScoresSucceededEvent += scores =>
 			{
 				// The list is sorted by rank, so entry 0 holds rank 1.
@@ -29,6 +31,7 @@ public class GPlusManager : MonoBehaviour {
 				lblTopRanker.text=topScoreToday[0].value.ToString()+" - "+topScoreToday[0].displayName+" - "+topScoreToday[0].formattedScore;
 				lblTopRanker.Commit();
 			};
+			isScoreHandlerSet=true;
 			PlayGameServices.loadScoresForLeaderboard("YOUR_LEADERBOARD_ID",GPGLeaderboardTimeScope.AllTime, true, true);
 		};
 	}

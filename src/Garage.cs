@@ -113,9 +113,10 @@ public class Garage : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Runs every physics step. Back (Escape on Android) returns to the intro scene.
+	/// Runs every frame, where a key release is seen. Back (Escape on Android) returns to the intro
+	/// scene.
 	/// </summary>
-	void FixedUpdate () {
+	void Update () {
 
 		if (Input.GetKeyUp (KeyCode.Escape)) {
 
@@ -126,7 +127,7 @@ public class Garage : MonoBehaviour {
 			Application.LoadLevel("2. Intro");
 		}
 
-		// Re-enabled every step so the system bars stay hidden after they are revealed.
+		// Re-enabled every frame so the system bars stay hidden after they are revealed.
 		EtceteraAndroid.enableImmersiveMode(true);
 	}
 
@@ -183,8 +184,8 @@ public class Garage : MonoBehaviour {
 			// next visit.
 			int currLvl = NextLevelToLoad[Intro.LevelIndex++];
 
-			// The index goes back to 0 when it reaches 8.
-			if(Intro.LevelIndex == 8)
+			// The index goes back to 0 after the last of the nine entries.
+			if(Intro.LevelIndex == 9)
 				Intro.LevelIndex = 0;
 
 			// Gameplay.WhichLevelLoaded must match the scene loaded, so both are set together.
@@ -815,6 +816,7 @@ public class Garage : MonoBehaviour {
 			{
 				// The message names the level, so it must change along with the threshold above.
 				LevelNeededText.text = "Reach level 10 to unlock this car..";
+				LevelNeededText.Commit();
 				LevelDialog.SetActive(true);
 			}
 			else if(GameConstants.TotalCoins >= 15000 && GameConstants.TotalGems >= 30)
@@ -887,6 +889,7 @@ public class Garage : MonoBehaviour {
 			if(GameConstants.Level_Reached < 15)
 			{
 				LevelNeededText.text = "Reach level 15 to unlock this car..";
+				LevelNeededText.Commit();
 				LevelDialog.SetActive(true);
 			}
 			else if(GameConstants.TotalCoins >= 30000 && GameConstants.TotalGems >= 40)
@@ -958,6 +961,7 @@ public class Garage : MonoBehaviour {
 			if(GameConstants.Level_Reached < 20)
 			{
 				LevelNeededText.text = "Reach level 20 to unlock this car..";
+				LevelNeededText.Commit();
 				LevelDialog.SetActive(true);
 			}
 			else if(GameConstants.TotalCoins >= 50000 && GameConstants.TotalGems >= 50)

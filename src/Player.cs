@@ -285,15 +285,16 @@ public class Player : MonoBehaviour
 					UDAnalytics.LogEvent("Object Boosted Into","Object",coll.gameObject.name);
 					
 				}
-				else{
+				else if(!DisablePLayer){
 				if(GameConstants.IsSoundEnabled){
 					Camera.main.GetComponent<AudioSource>().PlayOneShot(CrashSound);
 					}
 					// A crash locks steering, stops the boost and unhooks the long tap before the
-					// game-over message goes out half a second later.
+					// game-over message goes out half a second later; a crashed van crashes no more.
 					DisablePLayer=true;
 					Handheld.Vibrate();
 					BoostMultiplier=0;
+					IsBoosting=false;
 					Gesture.onLongTapE -=HandleonLongTapE;
 					UDAnalytics.LogEvent("Collided","Object",coll.gameObject.tag);
 					Invoke("GoToWinscreen",0.5f);
@@ -328,6 +329,10 @@ public class Player : MonoBehaviour
 			Camera.main.SendMessage("FirstMagnetCollected");
 			return;
 		}
+		// A magnet picked up while one is active starts afresh: the earlier one's timers stop.
+		CancelInvoke("MagnetCountdown");
+		CancelInvoke("BlinkMagnetText");
+		CancelInvoke("CancelMagnet");
 		
 		CountdownText.gameObject.renderer.enabled=true;
 		CountdownText.color=Color.white;
@@ -381,6 +386,10 @@ public class Player : MonoBehaviour
 			Camera.main.SendMessage("FirstShieldCollected");
 			return;
 		}
+		// A shield picked up while one is active starts afresh: the earlier one's timers stop.
+		CancelInvoke("ShieldCountdown");
+		CancelInvoke("BlinkShieldText");
+		CancelInvoke("CancelShield");
 		CountdownText2.gameObject.renderer.enabled=true;
 		CountdownText2.color=Color.white;
 		Time.timeScale=1;
@@ -419,6 +428,7 @@ public class Player : MonoBehaviour
 		CancelInvoke("ShieldCountdown");
 		CancelInvoke("BlinkShieldText");
 		CountdownText2.text=string.Empty;
+		CountdownText2.Commit();
 		Shield.SetActive(false);
 		
 		shieldPanel.gameObject.SetActive(false);

@@ -217,6 +217,9 @@ public class Store : MonoBehaviour {
 				HZIncentivizedAd.AdDisplayListener listener = new HZIncentivizedAd.AdDisplayListener((string adState, string adTag) => {
 					if (adState.Equals("incentivized_result_complete")){
 						WatchedCoinpack1Video();
+					}else if (adState.Equals("incentivized_result_incomplete")){
+						// A video closed before its end pays nothing, and the packs take taps again.
+						isVideoClicked = false;
 					}
 				});
 				HZIncentivizedAd.setDisplayListener(listener);
@@ -245,6 +248,8 @@ public class Store : MonoBehaviour {
 				HZIncentivizedAd.AdDisplayListener listener = new HZIncentivizedAd.AdDisplayListener((string adState, string adTag) => {
 					if (adState.Equals("incentivized_result_complete")){
 						WatchedCoinpack2Video();
+					}else if (adState.Equals("incentivized_result_incomplete")){
+						isVideoClicked = false;
 					}
 				});
 				HZIncentivizedAd.setDisplayListener(listener);
@@ -279,6 +284,8 @@ public class Store : MonoBehaviour {
 				HZIncentivizedAd.AdDisplayListener listener = new HZIncentivizedAd.AdDisplayListener((string adState, string adTag) => {
 					if (adState.Equals("incentivized_result_complete")){
 						WatchedGemspack1Video();
+					}else if (adState.Equals("incentivized_result_incomplete")){
+						isVideoClicked = false;
 					}
 				});
 				HZIncentivizedAd.setDisplayListener(listener);
@@ -307,6 +314,8 @@ public class Store : MonoBehaviour {
 				HZIncentivizedAd.AdDisplayListener listener = new HZIncentivizedAd.AdDisplayListener((string adState, string adTag) => {
 					if (adState.Equals("incentivized_result_complete")){
 						WatchedGemsPack2Video();
+					}else if (adState.Equals("incentivized_result_incomplete")){
+						isVideoClicked = false;
 					}
 				});
 				HZIncentivizedAd.setDisplayListener(listener);

@@ -53,7 +53,7 @@ public class UDAdsManager {
 	public static void ExitInterstitEvent(){
 		if (HZVideoAd.isAvailable("default")) {
             HZVideoAd.AdDisplayListener listener = new HZVideoAd.AdDisplayListener((string adState, string adTag) => {
-                if (adState.Equals("hide") || adState.Equals("click") || adState.Equals("click"))
+                if (adState.Equals("hide") || adState.Equals("click") || adState.Equals("failed"))
                 {
                     UnityEngine.Application.Quit();
                 }

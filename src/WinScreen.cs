@@ -40,8 +40,7 @@ public class WinScreen : MonoBehaviour {
 	    
             if (!IsMissionCompleted)
             {
-                // The event name differs from the completed branch ("Mission Staus"), so the two
-                // outcomes are logged under separate names.
+                // Both outcomes are logged under "Mission Status", with Failed or Completed.
                 UDAnalytics.LogEvent("Mission Status", "Failed", MissionSelect.MissionID.ToString());
                 MissionNameText.text = "Failed";
                 MissionNameText.Commit();
@@ -59,7 +58,7 @@ public class WinScreen : MonoBehaviour {
             else
             {
                 HOTween.Play("RewardCollect");
-                UDAnalytics.LogEvent("Mission Staus", "Completed", MissionSelect.MissionID.ToString());
+                UDAnalytics.LogEvent("Mission Status", "Completed", MissionSelect.MissionID.ToString());
                 
             }
 
@@ -299,7 +298,7 @@ public class WinScreen : MonoBehaviour {
 	}
 	/// <summary>
 	/// Intensity falls 0.03 to 0 in steps of 0.004, about 8 iterations at least 0.01 s apart. The
-	/// position is then forced to the fixed camera spot, not the origin.
+	/// position is then forced to the fixed camera spot, not the origin, and the rotation put back.
 	/// </summary>
 	IEnumerator ShakeCam(){
 		yield return new WaitForSeconds (0.5f);
@@ -321,6 +320,7 @@ public class WinScreen : MonoBehaviour {
 			yield return new WaitForSeconds (0.01f);
 		}
 		transform.position = new Vector3 (0, 0, -10);
+		transform.rotation = originRotation;
 	}
 	void OnGPlusShare () {
 		gPlusShareManager.SendMessage ("Share",gameObject);

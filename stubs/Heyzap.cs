@@ -1,6 +1,6 @@
 // Stand-in for the Heyzap ads plug-in (HeyzapAds, HZVideoAd, HZIncentivizedAd): a fetched ad is
 // available until shown; showing it tells the listener set at that time how it went, on a later
-// frame.
+// frame. A rewarded video is watched to its end unless a test closes it early.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -13,6 +13,8 @@ public class HZAd<T> {
 	public delegate void AdDisplayListener (string adState, string adTag);
 	static HashSet<string> fetched = new HashSet<string> ();
 	static AdDisplayListener listener;
+	// For a test only: the next video is closed before its end.
+	public static bool CloseNextForTest;
 
 	static HZAd () {
 		Engine.resets.Add (() => { fetched.Clear (); listener = null; });
@@ -27,7 +29,8 @@ public class HZAd<T> {
 		Engine.Log ("ad: " + typeof (T).Name + " played");
 		Engine.later.Add (() => {
 			Tell ("show", tag);
-			if (typeof (T) == typeof (HZIncentivizedAd)) Tell ("incentivized_result_complete", tag);
+			if (typeof (T) == typeof (HZIncentivizedAd)) Tell (CloseNextForTest ? "incentivized_result_incomplete" : "incentivized_result_complete", tag);
+			CloseNextForTest = false;
 			Tell ("hide", tag);
 		});
 	}

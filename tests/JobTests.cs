@@ -182,6 +182,13 @@ public class JobTests : RunTest {
 		Assert.Equal (5, Gameplay.LevelCoinsCollected);
 		Game.Wait (3f);
 		Assert.False (Player.IsMagnetActive);
+		// A second magnet while one is active runs its own full time and a single count.
+		Spawn (gameplay.MagnetPickup, 0, 20);
+		Game.Wait (3f);
+		Spawn (gameplay.MagnetPickup, 0, 20);
+		Game.Wait (2.6f);
+		Assert.True (Player.IsMagnetActive);
+		Assert.Equal ("3", Text ("CountdownText"));
 	}
 
 	[Fact]
@@ -200,6 +207,13 @@ public class JobTests : RunTest {
 		Game.Wait (1f);
 		Assert.DoesNotContain (car, Engine.Objects);
 		Assert.Null (Find ("Blast(Clone)"));
+		// A second shield while one is active lasts its own full time.
+		Spawn (gameplay.ShieldPickup, 0, 20);
+		Game.Wait (5f);
+		Spawn (gameplay.Cars[0], 0, 20);
+		Game.Wait (1f);
+		Assert.True (Player.IsShieldActive);
+		Assert.Equal ("3. Game_1", Application.loadedLevelName);
 	}
 
 	[Fact]
@@ -327,6 +341,12 @@ public class JobTests : RunTest {
 	[Fact]
 	public void StoreVideosPayCoinsAndAGemPackAfterFiveVideos () {
 		Open ("5. Store");
+		// A video closed before its end pays nothing, and the next one still plays.
+		HZIncentivizedAd.CloseNextForTest = true;
+		Game.Tap ("CoinPack1Clicked");
+		Game.Wait (0.1f);
+		Assert.Equal (0, GameConstants.TotalCoins);
+		HZIncentivizedAd.fetch ("default");
 		Game.Tap ("CoinPack1Clicked");
 		Game.Wait (0.1f);
 		Assert.Equal (300, GameConstants.TotalCoins);
