@@ -4,7 +4,7 @@ using System.Collections;
 public class Coin : MonoBehaviour {
 
 	private Transform myTransform;
-	private Transform ambulance;
+	private Transform player;
 
 	// Use this for initialization
 	void Start () {
@@ -13,7 +13,7 @@ public class Coin : MonoBehaviour {
 		myTransform=transform;
 		myTransform.rotation=Quaternion.Euler(0,Random.Range(0, 360),90);
 
-		ambulance=GameObject.FindGameObjectWithTag("Player").transform;
+		player=GameObject.FindGameObjectWithTag("Player").transform;
 	}
 	
 	void FixedUpdate () {
@@ -23,7 +23,7 @@ public class Coin : MonoBehaviour {
 		// While the magnet is active, each coin closes up to 1.5 units per physics step on the
 		// object tagged "Player".
 		if(Player.IsMagnetActive)
-			myTransform.position=Vector3.MoveTowards(myTransform.position,ambulance.position,1.5f);
+			myTransform.position=Vector3.MoveTowards(myTransform.position,player.position,1.5f);
 	}
 
 	void OnTriggerEnter(Collider coll)

@@ -5,7 +5,7 @@ public class DestroyMe : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		// The object is destroyed one second after it starts.
-		Invoke ("DestroyBZZ",1f);
+		Invoke ("DestroyThis",1f);
 	}
 	
 	// Update is called once per frame
@@ -13,7 +13,7 @@ public class DestroyMe : MonoBehaviour {
 	
 	}
 	
-	private void DestroyBZZ()
+	private void DestroyThis()
 	{
 		Destroy(gameObject);
 	}

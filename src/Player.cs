@@ -13,9 +13,9 @@ public class Player : MonoBehaviour
 	public static int PlayerlaneNumber;
 	public tk2dSprite Shadow;
 	public GameObject Shield;
-	public int tmp,tmp2;
+	public int MagnetSecondsPassed,ShieldSecondsPassed;
 	public GameObject ReviveDialog;
-	public int CoinsForReview;
+	public int CoinsForRevive;
 	public int NoOfRevives;
 	private int TiltSensitivity;
 	public GameObject NMFront;
@@ -54,7 +54,7 @@ public class Player : MonoBehaviour
 		IsStuntDone=false;
 		IsShieldActive=false;
 		DisablePLayer=false;
-		CoinsForReview=100;
+		CoinsForRevive=100;
 		PassedThroughCars=0;
 		BrokenBarricades=0;
 		NoOfRevives=0;
@@ -342,7 +342,7 @@ public class Player : MonoBehaviour
 
 		IsMagnetActive=true;
 		MagnetAnim.SetActive(true);
-		tmp=0;
+		MagnetSecondsPassed=0;
 		CountdownText.text=MagnetTime[GameConstants.CurrentMagnetLevel].ToString();
 		CountdownText.Commit();
 		// Shows the full count at once, then counts down each second; CancelMagnet stops it when
@@ -357,14 +357,14 @@ public class Player : MonoBehaviour
 	
 	void MagnetCountdown ()
 	{
-		CountdownText.text=(MagnetTime[GameConstants.CurrentMagnetLevel]-tmp).ToString();
+		CountdownText.text=(MagnetTime[GameConstants.CurrentMagnetLevel]-MagnetSecondsPassed).ToString();
 		CountdownText.Commit();
 		// Three seconds from the end the text turns red and starts blinking.
-		if(MagnetTime[GameConstants.CurrentMagnetLevel]-tmp==3){
+		if(MagnetTime[GameConstants.CurrentMagnetLevel]-MagnetSecondsPassed==3){
 			CountdownText.color=Color.red;
 				InvokeRepeating("BlinkMagnetText",0,0.2f);
 		}
-		tmp++;
+		MagnetSecondsPassed++;
 	}
 	
 	void CancelMagnet ()
@@ -401,7 +401,7 @@ public class Player : MonoBehaviour
 		// A trigger collider gets no OnCollisionEnter, so while the shield lasts nothing can end
 		// the run; CancelShield turns this back off.
 		transform.gameObject.GetComponent<BoxCollider>().isTrigger=true;
-		tmp2=0;
+		ShieldSecondsPassed=0;
 		CountdownText2.text=ShieldTime[GameConstants.CurrentShieldLevel].ToString();
 		CountdownText2.Commit();
 		InvokeRepeating("ShieldCountdown",0,1);
@@ -412,13 +412,13 @@ public class Player : MonoBehaviour
 	
 	void ShieldCountdown ()
 	{
-		CountdownText2.text=(ShieldTime[GameConstants.CurrentShieldLevel]-tmp2).ToString();
-		if(ShieldTime[GameConstants.CurrentShieldLevel]-tmp2==3){
+		CountdownText2.text=(ShieldTime[GameConstants.CurrentShieldLevel]-ShieldSecondsPassed).ToString();
+		if(ShieldTime[GameConstants.CurrentShieldLevel]-ShieldSecondsPassed==3){
 			CountdownText2.color=Color.red;
 			InvokeRepeating("BlinkShieldText",0,0.2f);
 		}
 		CountdownText2.Commit();
-		tmp2++;
+		ShieldSecondsPassed++;
 	}
 	
 	void CancelShield ()
@@ -436,18 +436,18 @@ public class Player : MonoBehaviour
 
 	
 	/// <summary>
-	/// Near misses during a shield or a boost earn nothing; otherwise they give cns coins and 25
+	/// Near misses during a shield or a boost earn nothing; otherwise they give the coins and 25
 	/// units of meter, capped at the level's bullet time.
 	/// </summary>
-	void BoostIncreased (int cns)
+	void BoostIncreased (int coins)
 	{
 		if(!IsShieldActive && !IsBoosting){
 			Gameplay.NearMissCount++;
-			Gameplay.LevelCoinsCollected+=cns;
+			Gameplay.LevelCoinsCollected+=coins;
 			NearMissBoostIncrease.Play(true);
 			NearMissBoostIncrease2.Play();
 			
-			CoinForNMText.text="+"+cns;
+			CoinForNMText.text="+"+coins;
 			CoinForNMText.Commit();
 			HOTween.Restart("CoinsForNearMiss");
 			if(GameConstants.IsSoundEnabled){

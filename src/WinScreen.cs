@@ -224,20 +224,21 @@ public class WinScreen : MonoBehaviour {
 		EtceteraAndroid.enableImmersiveMode (true);
 	}
 	/// <summary>
-	/// Steps by ld % tmp, not a fixed amount, with a floor of 1. Example: ld 1234 uses tmp 150, so
-	/// the step is 34. ld 1200 gives remainder 0, so the step is 1, which is about 1200 frames.
+	/// Steps by ld % stepModulus, not a fixed amount, with a floor of 1. Example: ld 1234 uses
+	/// stepModulus 150, so the step is 34. ld 1200 gives remainder 0, so the step is 1, which is
+	/// about 1200 frames.
 	/// </summary>
 	IEnumerator UpdateDistance (int ld){
-		int tmp=0;
+		int stepModulus=0;
 		if (ld < 1000) {
-			tmp = 50;
+			stepModulus = 50;
 		} else if (ld < 5000) {
-			tmp = 150;
+			stepModulus = 150;
 		} else {
-			tmp = 300;
+			stepModulus = 300;
 		}
 		// Each yield waits at least one frame, so the 0.001 s delay is effectively per frame.
-		for (int i=0;i<=ld;i+=Mathf.Max(1, ld%tmp)) {
+		for (int i=0;i<=ld;i+=Mathf.Max(1, ld%stepModulus)) {
 			Distance.text = i.ToString() + " m";
 			Distance.Commit ();
 			yield return new WaitForSeconds (0.001f);
@@ -261,13 +262,13 @@ public class WinScreen : MonoBehaviour {
 		yield return new WaitForSeconds (0.3f);
 		// Counts from the current total up to total plus this run's coins, inclusive, one per
 		// frame.
-		int tmp = GameConstants.TotalCoins + Gameplay.LevelCoinsCollected;
-		for (int i=GameConstants.TotalCoins;i<=tmp;i++) {
+		int newTotal = GameConstants.TotalCoins + Gameplay.LevelCoinsCollected;
+		for (int i=GameConstants.TotalCoins;i<=newTotal;i++) {
 			Coins.text = i.ToString();
 			Coins.Commit ();
 			yield return new WaitForSeconds (0.001f);
 		}
-		GameConstants.TotalCoins = tmp;
+		GameConstants.TotalCoins = newTotal;
 	}
 	IEnumerator UpdateTotalCoins (int totalCoins) {
 		yield return new WaitForSeconds (0.5f);
