@@ -212,9 +212,9 @@ public static class Scenes {
 		player.Shield = Make ("Shield", van.transform, Vector3.zero);
 		Box (player.Shield, new Vector3 (12, 3, 14), true);
 		ShieldBlast blast = player.Shield.AddComponent<ShieldBlast> ();
-		GameObject bzz = Make ("Blast", null, Vector3.zero);
-		bzz.AddComponent<DestroyMe> ();
-		blast.prefabBzz = Engine.MakePrefab (bzz).transform;
+		GameObject effect = Make ("Blast", null, Vector3.zero);
+		effect.AddComponent<DestroyMe> ();
+		blast.prefabBzz = Engine.MakePrefab (effect).transform;
 		blast.CoinsForBlast = Engine.MakePrefab (Make ("CoinsForBlast", null, Vector3.zero));
 		Fill (blast);
 		player.Shield.SetActive (false);

@@ -668,10 +668,10 @@ public class Garage : MonoBehaviour {
 		if (CurrentCar == "Car_2") {
 
 			// The click is logged before any check, so failed attempts are counted too.
-			UDAnalytics.LogEvent ("Clicked to purchase", new []{"Car", CurrentCar.ToString()});			
+			UDAnalytics.LogEvent ("Clicked to purchase", new []{"Car", CurrentCar});			
 			if(GameConstants.TotalCoins >= 2500 && GameConstants.TotalGems >= 10)
 			{				
-				UDAnalytics.LogEvent ("Successfuly purchased", new []{"Car", CurrentCar.ToString()});
+				UDAnalytics.LogEvent ("Successfuly purchased", new []{"Car", CurrentCar});
 				// Resets the badge to its start position before the elastic drop. A second tween
 				// then starts from the same place.
 				Purchased.transform.localPosition = new Vector3(-0.15f, -0.46f, 3.26f);
@@ -705,11 +705,11 @@ public class Garage : MonoBehaviour {
 
 		} else if (CurrentCar == "Car_3") {
 
-			UDAnalytics.LogEvent ("Clicked to purchase", new []{"Car", CurrentCar.ToString()});			
+			UDAnalytics.LogEvent ("Clicked to purchase", new []{"Car", CurrentCar});			
 			
 			if(GameConstants.TotalCoins >= 5000 && GameConstants.TotalGems >= 15)
 			{				
-				UDAnalytics.LogEvent ("Successfuly purchased", new []{"Car", CurrentCar.ToString()});
+				UDAnalytics.LogEvent ("Successfuly purchased", new []{"Car", CurrentCar});
 				Purchased.transform.localPosition = new Vector3(-0.15f, -0.46f, 3.26f);
 				Purchased.SetActive(true);
 				if (GameConstants.IsSoundEnabled) {
@@ -739,11 +739,11 @@ public class Garage : MonoBehaviour {
 
 		} else if (CurrentCar == "Car_4") {
 
-			UDAnalytics.LogEvent ("Clicked to purchase", new []{"Car", CurrentCar.ToString()});			
+			UDAnalytics.LogEvent ("Clicked to purchase", new []{"Car", CurrentCar});			
 			
 			if(GameConstants.TotalCoins >= 7500 && GameConstants.TotalGems >= 20)
 			{				
-				UDAnalytics.LogEvent ("Successfuly purchased", new []{"Car", CurrentCar.ToString()});
+				UDAnalytics.LogEvent ("Successfuly purchased", new []{"Car", CurrentCar});
 				Purchased.transform.localPosition = new Vector3(-0.15f, -0.46f, 3.26f);
 				Purchased.SetActive(true);
 				if (GameConstants.IsSoundEnabled) {
@@ -773,11 +773,11 @@ public class Garage : MonoBehaviour {
 
 		} else if (CurrentCar == "Car_5") {
 
-			UDAnalytics.LogEvent ("Clicked to purchase", new []{"Car", CurrentCar.ToString()});			
+			UDAnalytics.LogEvent ("Clicked to purchase", new []{"Car", CurrentCar});			
 			
 			if(GameConstants.TotalCoins >= 10000 && GameConstants.TotalGems >= 25)
 			{				
-				UDAnalytics.LogEvent ("Successfuly purchased", new []{"Car", CurrentCar.ToString()});
+				UDAnalytics.LogEvent ("Successfuly purchased", new []{"Car", CurrentCar});
 				Purchased.transform.localPosition = new Vector3(-0.15f, -0.46f, 3.26f);
 				Purchased.SetActive(true);
 				if (GameConstants.IsSoundEnabled) {
@@ -808,7 +808,7 @@ public class Garage : MonoBehaviour {
 
 		} else if (CurrentCar == "Car_6") {
 
-			UDAnalytics.LogEvent ("Clicked to purchase", new []{"Car", CurrentCar.ToString()});			
+			UDAnalytics.LogEvent ("Clicked to purchase", new []{"Car", CurrentCar});			
 			
 			// Level-gated cars (6 at level 10, 8 at level 15, 10 at level 20) check the level
 			// first. Below it, the level dialog opens and neither currency is checked or spent.
@@ -821,7 +821,7 @@ public class Garage : MonoBehaviour {
 			}
 			else if(GameConstants.TotalCoins >= 15000 && GameConstants.TotalGems >= 30)
 			{				
-				UDAnalytics.LogEvent ("Successfuly purchased", new []{"Car", CurrentCar.ToString()});
+				UDAnalytics.LogEvent ("Successfuly purchased", new []{"Car", CurrentCar});
 				Purchased.transform.localPosition = new Vector3(-0.15f, -0.46f, 3.26f);
 				Purchased.SetActive(true);
 				if (GameConstants.IsSoundEnabled) {
@@ -851,11 +851,11 @@ public class Garage : MonoBehaviour {
 
 		} else if (CurrentCar == "Car_7") {
 
-			UDAnalytics.LogEvent ("Clicked to purchase", new []{"Car", CurrentCar.ToString()});			
+			UDAnalytics.LogEvent ("Clicked to purchase", new []{"Car", CurrentCar});			
 			
 			if(GameConstants.TotalCoins >= 20000 && GameConstants.TotalGems >= 35)
 			{				
-				UDAnalytics.LogEvent ("Successfuly purchased", new []{"Car", CurrentCar.ToString()});
+				UDAnalytics.LogEvent ("Successfuly purchased", new []{"Car", CurrentCar});
 				Purchased.transform.localPosition = new Vector3(-0.15f, -0.46f, 3.26f);
 				Purchased.SetActive(true);
 				if (GameConstants.IsSoundEnabled) {
@@ -884,7 +884,7 @@ public class Garage : MonoBehaviour {
 
 		} else if (CurrentCar == "Car_8") {
 
-			UDAnalytics.LogEvent ("Clicked to purchase", new []{"Car", CurrentCar.ToString()});			
+			UDAnalytics.LogEvent ("Clicked to purchase", new []{"Car", CurrentCar});			
 			
 			if(GameConstants.Level_Reached < 15)
 			{
@@ -894,7 +894,7 @@ public class Garage : MonoBehaviour {
 			}
 			else if(GameConstants.TotalCoins >= 30000 && GameConstants.TotalGems >= 40)
 			{				
-				UDAnalytics.LogEvent ("Successfuly purchased", new []{"Car", CurrentCar.ToString()});
+				UDAnalytics.LogEvent ("Successfuly purchased", new []{"Car", CurrentCar});
 				Purchased.transform.localPosition = new Vector3(-0.15f, -0.46f, 3.26f);
 				Purchased.SetActive(true);
 				if (GameConstants.IsSoundEnabled) {
@@ -923,11 +923,11 @@ public class Garage : MonoBehaviour {
 
 		} else if (CurrentCar == "Car_9") {
 
-			UDAnalytics.LogEvent ("Clicked to purchase", new []{"Car", CurrentCar.ToString()});			
+			UDAnalytics.LogEvent ("Clicked to purchase", new []{"Car", CurrentCar});			
 			
 			if(GameConstants.TotalCoins >= 40000 && GameConstants.TotalGems >= 45)
 			{				
-				UDAnalytics.LogEvent ("Successfuly purchased", new []{"Car", CurrentCar.ToString()});
+				UDAnalytics.LogEvent ("Successfuly purchased", new []{"Car", CurrentCar});
 				Purchased.transform.localPosition = new Vector3(-0.15f, -0.46f, 3.26f);
 				Purchased.SetActive(true);
 				if (GameConstants.IsSoundEnabled) {
@@ -956,7 +956,7 @@ public class Garage : MonoBehaviour {
 
 		} else if (CurrentCar == "Car_10") {
 
-			UDAnalytics.LogEvent ("Clicked to purchase", new []{"Car", CurrentCar.ToString()});			
+			UDAnalytics.LogEvent ("Clicked to purchase", new []{"Car", CurrentCar});			
 			
 			if(GameConstants.Level_Reached < 20)
 			{
@@ -966,7 +966,7 @@ public class Garage : MonoBehaviour {
 			}
 			else if(GameConstants.TotalCoins >= 50000 && GameConstants.TotalGems >= 50)
 			{				
-				UDAnalytics.LogEvent ("Successfuly purchased", new []{"Car", CurrentCar.ToString()});
+				UDAnalytics.LogEvent ("Successfuly purchased", new []{"Car", CurrentCar});
 				Purchased.transform.localPosition = new Vector3(-0.15f, -0.46f, 3.26f);
 				Purchased.SetActive(true);
 				if (GameConstants.IsSoundEnabled) {
@@ -1018,7 +1018,7 @@ public class Garage : MonoBehaviour {
 		Store.ShowCoinsTab = true;
 		Gesture.onSwipeE -= HandleonSwipeE;
 
-		UDAnalytics.LogEvent ("Clicked Free Coins", new []{"Source", Application.loadedLevelName.ToString()});
+		UDAnalytics.LogEvent ("Clicked Free Coins", new []{"Source", Application.loadedLevelName});
 
 		Application.LoadLevel ("5. Store");
 	}
@@ -1031,7 +1031,7 @@ public class Garage : MonoBehaviour {
 		Store.ShowGemsTab = true;
 		Gesture.onSwipeE -= HandleonSwipeE;
 		
-		UDAnalytics.LogEvent ("Clicked Free Gems", new []{"Source", Application.loadedLevelName.ToString()});
+		UDAnalytics.LogEvent ("Clicked Free Gems", new []{"Source", Application.loadedLevelName});
 
 		Application.LoadLevel ("5. Store");
 	}

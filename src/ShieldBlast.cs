@@ -4,7 +4,6 @@ public class ShieldBlast : MonoBehaviour {
 
 	public Transform prefabBzz;
 	public GameObject CoinsForBlast;
-	Transform bzz;
 	public AudioClip BlastSound;
 	void Start () {
 	
@@ -39,7 +38,7 @@ public class ShieldBlast : MonoBehaviour {
 				if(GameConstants.IsSoundEnabled){
 				Camera.main.GetComponent<AudioSource>().PlayOneShot(BlastSound);
 				}
-				bzz=Instantiate(prefabBzz,coll.transform.position,prefabBzz.rotation) as Transform;
+				Instantiate(prefabBzz,coll.transform.position,prefabBzz.rotation);
 				coll.GetComponent<AICar>().enabled=false;
 				coll.GetComponent<DestroyThisObject>().enabled=true;
 				coll.transform.Find("Shadow").gameObject.SetActive(false);
